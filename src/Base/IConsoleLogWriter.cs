@@ -1,0 +1,7 @@
+namespace Base {
+    /// <summary>
+    /// A log writer that writes to the console.
+    /// </summary>
+    public interface IConsoleLogWriter : ILogWriter {
+    }
+}
