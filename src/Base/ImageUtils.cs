@@ -26,9 +26,9 @@ namespace Base
                 (buf[6] == 26) &&
                 (buf[7] == 10))
             {
-                // PNG width and height are big-endian in IHDR; only the low 16 bits are read here.
-                width = (buf[19] + (buf[18] << 8));
-                height = (buf[23] + (buf[22] << 8));
+                // PNG width and height are four-byte big-endian values in IHDR.
+                width = (buf[19] + (buf[18] << 8) + (buf[17] << 16) + (buf[16] << 24));
+                height = (buf[23] + (buf[22] << 8) + (buf[21] << 16) + (buf[20] << 24));
                 bpp = -1;
                 // Bits per channel times the channel count for the color type; for palette images
                 // (type 3) bpp is 8.

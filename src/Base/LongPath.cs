@@ -18,15 +18,12 @@ namespace Base
         }
 
         /// <summary>
-        /// Returns the input unchanged when it has no separator; '/' is checked before '\\', so
-        /// with both present the part before the last '/' is returned.
+        /// Returns the input unchanged when it has no separator; otherwise the part before the last
+        /// '/' or '\\', e.g. "a/b\\c.txt" gives "a/b".
         /// </summary>
         public static string GetDirectoryName(string fn)
         {
-            var i = fn.LastIndexOf('/');
-            if (i >= 0) return fn.Substring(0, i);
-
-            i = fn.LastIndexOf('\\');
+            var i = fn.LastIndexOfAny(new[] { '/', '\\' });
             if (i >= 0) return fn.Substring(0, i);
 
             return fn;
