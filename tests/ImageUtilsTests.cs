@@ -1,3 +1,4 @@
+using System.Linq;
 using Base;
 using Xunit;
 
@@ -54,6 +55,17 @@ namespace Tests
             Assert.Equal(ImageFormat.Unknown, ImageUtils.DetectFormat(new byte[31], out width, out height, out bpp));
             Assert.Equal(-1, bpp);
             Assert.Equal(ImageFormat.Unknown, ImageUtils.DetectFormat(Header(0xFF, 0xD8, 0xFF, 0xE0, 0x10, 0x00), out width, out height, out bpp));
+        }
+
+        // J5
+        [Fact]
+        public void BlurKernelsSumToOneAndNormalizeToOneAtTheCorners()
+        {
+            Assert.Equal(1.0, ImageUtils.GetGaussianBlurKernel(5, 1.5).Cast<double>().Sum(), 10);
+
+            var normalized = ImageUtils.GetNormalizedGaussianBlurKernel(5, 1.5);
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { normalized[0, 0], normalized[0, 4], normalized[4, 0], normalized[4, 4] });
+            Assert.True(normalized[2, 2] > normalized[1, 2]);
         }
     }
 }

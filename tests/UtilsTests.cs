@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -60,6 +62,73 @@ namespace Tests
             var id = Utils.GetHardwareId();
             Assert.Matches("^[0-9A-F]{2}(-[0-9A-F]{2})+$", id);
             Assert.Equal(id, Utils.GetHardwareId());
+        }
+
+        // J7
+        [Fact]
+        public void NumbersParseInTheInvariantCulture()
+        {
+            Assert.Equal(1234.5, Utils.ParseDouble("1,234.5"));
+            Assert.Equal(-1234, Utils.ParseInt("-1,234"));
+            int i;
+            Assert.False(Utils.TryParseInt("x", out i));
+        }
+
+        // J9
+        [Fact]
+        public void HexRoundTrips()
+        {
+            var bytes = new byte[] { 0x00, 0x0a, 0x7f, 0xff };
+            Assert.Equal("000a7fff", Utils.ConvertToBase16(bytes));
+            Assert.Equal(bytes, Utils.ConvertFromBase16("000a7fff"));
+            Assert.Equal("0a7f", Utils.ConvertToBase16(bytes, 1, 2));
+            Assert.Equal("6869", Utils.ConvertToBase16("hi"));
+        }
+
+        [Fact]
+        public void HexRejectsOddLengthAndUppercase()
+        {
+            Assert.Throws<FormatException>(() => Utils.ConvertFromBase16("abc"));
+            Assert.Throws<FormatException>(() => Utils.ConvertFromBase16("0A"));
+        }
+
+        // J10
+        [Fact]
+        public void RomanNumeralsFollowTheRules()
+        {
+            Assert.Equal(1994, Utils.RomanToNumber("MCMXCIV"));
+            Assert.Equal(14, Utils.RomanToNumber("xiv"));
+            Assert.Null(Utils.RomanToNumber("IIII"));
+            Assert.Null(Utils.RomanToNumber("IC"));
+            Assert.Null(Utils.RomanToNumber("VV"));
+            Assert.Equal("Part 4 and XIV", Utils.ReplaceRomanWithOrdinalNumerals("Part IV and XIV"));
+        }
+
+        // J13
+        [Fact]
+        public void EmailNeedsAnAtSign()
+        {
+            Assert.True(Utils.EmailIsValid("someone@example.com"));
+            Assert.False(Utils.EmailIsValid("someone.example.com"));
+        }
+
+        // J14
+        [Fact]
+        public void PropertyChangedIsRaisedOncePerName()
+        {
+            var names = new List<string>();
+            Utils.FirePropertyChanged((sender, e) => names.Add(e.PropertyName), this, "Width", "Height");
+            Assert.Equal(new[] { "Width", "Height" }, names);
+        }
+
+        [Fact]
+        public void CopyStreamCopiesPastOneBuffer()
+        {
+            var data = new byte[70000];
+            Utils.Random.NextBytes(data);
+            var to = new MemoryStream();
+            Utils.CopyStream(new MemoryStream(data), to);
+            Assert.Equal(data, to.ToArray());
         }
     }
 }
