@@ -63,9 +63,7 @@ namespace Tests
         {
             Assert.Equal(1.0, ImageUtils.GetGaussianBlurKernel(5, 1.5).Cast<double>().Sum(), 10);
 
-            var normalized = ImageUtils.GetNormalizedGaussianBlurKernel(5, 1.5);
-            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { normalized[0, 0], normalized[0, 4], normalized[4, 0], normalized[4, 4] });
-            Assert.True(normalized[2, 2] > normalized[1, 2]);
+            Assert.Equal(new[,] { { 1, 1, 1 }, { 1, 2, 1 }, { 1, 1, 1 } }, ImageUtils.GetNormalizedGaussianBlurKernel(3, 1.0));
         }
     }
 }

@@ -137,14 +137,13 @@ namespace Base
         public static int[,] GetNormalizedGaussianBlurKernel(int length, double weight)
         {
             var kernel = GetGaussianBlurKernel(length, weight);
-            // The corner holds the smallest value, so scaling by its inverse makes the corners 1
+            // The corner holds the smallest value, so dividing by it makes the corners 1
             // and the other cells their truncated ratios.
-            var smallest = 1.0 / kernel[0, 0];
             var normalized = new int[length, length];
 
             for (int y = 0; y < length; ++y)
                 for (int x = 0; x < length; ++x)
-                    normalized[y, x] = (int)(kernel[y, x] * smallest);
+                    normalized[y, x] = (int)(kernel[y, x] / kernel[0, 0]);
 
             return normalized;
         }
