@@ -41,6 +41,24 @@ namespace Tests
             var large = new byte[200000];
             Assert.NotEqual(Signature(large), Signature(Changed(large, 110000)));
             Assert.Equal(Signature(large), Signature(Changed(large, 50000)));
+
+            // An 8 GB sparse file: its middle sample lies past what an int can hold.
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var s = new FileStream(path, FileMode.Open))
+                {
+                    s.SetLength(1L << 33);
+                    var before = Utils.GetFileSignature(s);
+                    s.Seek(1L << 32, SeekOrigin.Begin);
+                    s.WriteByte(1);
+                    Assert.NotEqual(before, Utils.GetFileSignature(s));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         // J11

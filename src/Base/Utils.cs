@@ -273,7 +273,7 @@ namespace Base
                 offset = 0;
                 s.Seek(0, SeekOrigin.Begin);
 
-                do
+                while (needed != l)
                 {
                     // Read may return fewer bytes than asked, so each section is read in a loop
                     // until it is full.
@@ -282,7 +282,7 @@ namespace Base
                         return null;
 
                     needed += br;
-                } while (needed != l);
+                }
 
                 offset = (int)l;
             }
@@ -307,7 +307,7 @@ namespace Base
 
                 // second pass
                 needed = 0;
-                s.Seek((int)(l / 2), SeekOrigin.Begin);
+                s.Seek(l / 2, SeekOrigin.Begin);
                 do
                 {
                     var br = s.Read(buf, offset + needed, nPasses - needed);
@@ -414,9 +414,9 @@ namespace Base
         {
             var hostnames = NetworkInformation.GetHostNames();
             // Takes the first host name that contains ".local" and drops that text, e.g.
-            // "mypc.local" gives "mypc".
-            var host = hostnames.FirstOrDefault(name => name.DisplayName.Contains(".local"));
-            var name = host.DisplayName.Replace(".local", String.Empty);
+            // "mypc.local" gives "mypc"; without one, the first host name as it is.
+            var host = hostnames.FirstOrDefault(name => name.DisplayName.Contains(".local")) ?? hostnames.FirstOrDefault();
+            var name = host?.DisplayName.Replace(".local", String.Empty);
             return name;
         }
 
