@@ -57,7 +57,6 @@ namespace Tests
             Assert.Equal(ImageFormat.Unknown, ImageUtils.DetectFormat(Header(0xFF, 0xD8, 0xFF, 0xE0, 0x10, 0x00), out width, out height, out bpp));
         }
 
-        // J5
         [Fact]
         public void BlurKernelsSumToOneAndNormalizeToOneAtTheCorners()
         {

@@ -12,7 +12,6 @@ namespace Tests
 {
     public class UtilsTests
     {
-        // J8
         [Fact]
         public void HashesMatchTheirPublishedDigests()
         {
@@ -61,7 +60,6 @@ namespace Tests
             }
         }
 
-        // J11
         [Fact]
         public void VersionStringsComeFromThePackageVersion()
         {
@@ -72,7 +70,6 @@ namespace Tests
             Assert.Equal(version.Build.ToString(), Utils.GetBuildVersionString());
         }
 
-        // J12
         [Fact]
         public void MachineIdentityComesFromThisMachine()
         {
@@ -82,7 +79,6 @@ namespace Tests
             Assert.Equal(id, Utils.GetHardwareId());
         }
 
-        // J7
         [Fact]
         public void NumbersParseInTheInvariantCulture()
         {
@@ -92,7 +88,6 @@ namespace Tests
             Assert.False(Utils.TryParseInt("x", out i));
         }
 
-        // J9
         [Fact]
         public void HexRoundTrips()
         {
@@ -110,7 +105,6 @@ namespace Tests
             Assert.Throws<FormatException>(() => Utils.ConvertFromBase16("0A"));
         }
 
-        // J10
         [Fact]
         public void RomanNumeralsFollowTheRules()
         {
@@ -122,7 +116,6 @@ namespace Tests
             Assert.Equal("Part 4 and XIV", Utils.ReplaceRomanWithOrdinalNumerals("Part IV and XIV"));
         }
 
-        // J13
         [Fact]
         public void EmailNeedsAnAtSign()
         {
@@ -130,7 +123,6 @@ namespace Tests
             Assert.False(Utils.EmailIsValid("someone.example.com"));
         }
 
-        // J14
         [Fact]
         public void PropertyChangedIsRaisedOncePerName()
         {
