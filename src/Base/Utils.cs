@@ -258,82 +258,82 @@ namespace Base
             // hash collisions happen relatively easily, but it's good enough.
 
             // Smaller files are hashed whole.
-            const int nPasses = 32768;  // a 32KB chunk at a time for the given sections.
+            const int chunkSize = 32768;  // a 32KB chunk at a time for the given sections.
             long l = s.Length;
 
             byte[] buf;
             int offset;
 
-            if (l < 3 * nPasses)
+            if (l < 3 * chunkSize)
             {
                 // The extra 8 bytes hold the length, so two files with equal samples but different
                 // sizes hash differently.
                 buf = new byte[l + 8];
-                var needed = 0;
+                var filled = 0;
                 offset = 0;
                 s.Seek(0, SeekOrigin.Begin);
 
-                while (needed != l)
+                while (filled != l)
                 {
                     // Read may return fewer bytes than asked, so each section is read in a loop
                     // until it is full.
-                    var br = s.Read(buf, offset + needed, (int)l - needed);
+                    var br = s.Read(buf, offset + filled, (int)l - filled);
                     if(br == 0)
                         return null;
 
-                    needed += br;
+                    filled += br;
                 }
 
                 offset = (int)l;
             }
             else
             {
-                buf = new byte[nPasses * 3 + 8];
+                buf = new byte[chunkSize * 3 + 8];
 
                 // first pass
-                var needed = 0;
+                var filled = 0;
                 offset = 0;
                 s.Seek(0, SeekOrigin.Begin);
                 do
                 {
-                    var br = s.Read(buf, offset + needed, nPasses - needed);
+                    var br = s.Read(buf, offset + filled, chunkSize - filled);
                     if (br == 0)
                         return null;
 
-                    needed += br;
-                } while (needed != nPasses);
+                    filled += br;
+                } while (filled != chunkSize);
 
-                offset = nPasses;
+                offset = chunkSize;
 
                 // second pass
-                needed = 0;
+                filled = 0;
                 s.Seek(l / 2, SeekOrigin.Begin);
                 do
                 {
-                    var br = s.Read(buf, offset + needed, nPasses - needed);
+                    var br = s.Read(buf, offset + filled, chunkSize - filled);
                     if (br == 0)
                         return null;
 
-                    needed += br;
-                } while (needed != nPasses);
+                    filled += br;
+                } while (filled != chunkSize);
 
-                offset = nPasses * 2;
+                offset = chunkSize * 2;
 
                 // third pass
-                needed = 0;
+                filled = 0;
                 // The last 32 KB may overlap the middle sample when the file is just over 96 KB;
                 // this is fine, since the result only has to be consistent.
-                s.Seek(-nPasses, SeekOrigin.End);
+                s.Seek(-chunkSize, SeekOrigin.End);
                 do
                 {
-                    var br = s.Read(buf, offset + needed, nPasses - needed);
+                    var br = s.Read(buf, offset + filled, chunkSize - filled);
                     if (br == 0)
                         return null;
 
-                    needed += br;
-                } while (needed != nPasses);
+                    filled += br;
+                } while (filled != chunkSize);
 
-                offset = nPasses * 3;
+                offset = chunkSize * 3;
             }
 
             // BitConverter uses machine byte order, so signatures match only across machines with
