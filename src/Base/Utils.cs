@@ -133,8 +133,6 @@ namespace Base
             for (int i = matches.Count - 1; i >= 0; i--)
             {
                 var match = matches[i];
-                // Matches are applied from last to first so that earlier Index values stay valid
-                // after a replacement changes the string length.
                 if (match.Success && match.Groups.Count == 2 && match.Groups[1].Length > 0)
                 {
                     var roman = match.Groups[1];
@@ -193,7 +191,7 @@ namespace Base
                 // 		from D and M only. V, L and D can never be subtracted.
                     
                 int pos = 0, cur = 0;
-                var digits = new List<object>();
+                var digits = new List<int>();
                 // lastN caps the next digit value; after a subtractive pair it becomes the
                 // subtracted digit minus one, so "IXI" or "XCX" is rejected.
                 int lastN = 1000;
@@ -235,7 +233,7 @@ namespace Base
                 //          of thumb. IC, ID, or XM are invalid expressions. Restated, IC should be XCIX, ID should be CDI, 
                 //          XM should be MCMX. CCM would be 1,200, but DCCC would be 800.
                 for (int i = 0; i < digits.Count - 1; i++)
-                    if ((int)digits[i] < (int)digits[i + 1])
+                    if (digits[i] < digits[i + 1])
                         throw new System.ArgumentException("Rule 5");
 
                 int sum = 0;
