@@ -423,8 +423,8 @@ namespace Base
             // The regex is built lazily on first use and reused afterwards.
             if (__valid_email_regex == null)
             {
-                string Trimmed = @"^(?!\.)(""([^""\r\\]|\\[""\r\\])*""|([-a-z0-9!#$%&'*+/=?^_`{|}~]|(?<!\.)\.)*)(?<!\.)@[a-z0-9][\w\.-]*[a-z0-9]\.[a-z][a-z\.]*[a-z]$";
-                __valid_email_regex = new Regex(Trimmed, RegexOptions.IgnoreCase);
+                string pattern = @"^(?!\.)(""([^""\r\\]|\\[""\r\\])*""|([-a-z0-9!#$%&'*+/=?^_`{|}~]|(?<!\.)\.)*)(?<!\.)@[a-z0-9][\w\.-]*[a-z0-9]\.[a-z][a-z\.]*[a-z]$";
+                __valid_email_regex = new Regex(pattern, RegexOptions.IgnoreCase);
             }
             return __valid_email_regex.IsMatch(emailAddress);
         }
