@@ -109,7 +109,7 @@ namespace Base
             int kernelRadius = length / 2;
             double distance = 0;
 
-            double calculatedEuler = 1.0 / (2.0 * Math.PI * Math.Pow(weight, 2));
+            double coefficient = 1.0 / (2.0 * Math.PI * Math.Pow(weight, 2));
 
             for (int filterY = -kernelRadius;
                  filterY <= kernelRadius;
@@ -121,7 +121,7 @@ namespace Base
                 {
                     distance = ((filterX * filterX) + (filterY * filterY)) / (2 * (weight * weight));
 
-                    kernel[filterY + kernelRadius, filterX + kernelRadius] = calculatedEuler * Math.Exp(-distance);
+                    kernel[filterY + kernelRadius, filterX + kernelRadius] = coefficient * Math.Exp(-distance);
 
                     sumTotal += kernel[filterY + kernelRadius, filterX + kernelRadius];
                 }
