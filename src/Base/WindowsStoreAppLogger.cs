@@ -58,8 +58,7 @@ namespace Base
                 // _Write, so no line can be written directly between queued ones and reordered.
                 lock (_lock)
                 {
-                    var stream = s.AsStream();
-                    _logfile = stream;
+                    _logfile = s.AsStream();
                     while (_initializationQueue.Any())
                     {
                         var buf = _initializationQueue.Dequeue();
